@@ -158,6 +158,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return (T)(object)Components.FirstOrDefault(c => c is T); }
+        public T[] GetComponents<T>() { return Components.OfType<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
         public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
 
@@ -208,6 +209,7 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
+        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
 

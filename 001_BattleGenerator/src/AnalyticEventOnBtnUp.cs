@@ -14,7 +14,7 @@ public class AnalyticEventOnBtnUp : MonoBehaviour, IPointerUpHandler
 
     private void OnEnable()
     {
-        if(_oncePerSession == true && PlayerPrefs.GetInt("AnaliticBlocking" + _eventName, 0) == 1)
+        if(_oncePerUser == true && PlayerPrefs.GetInt("AnaliticBlocking" + _eventName, 0) == 1)
         {
             this.enabled = false;
         }
@@ -29,7 +29,7 @@ public class AnalyticEventOnBtnUp : MonoBehaviour, IPointerUpHandler
             this.enabled = false;
         }
 
-        if(_oncePerSession == true)
+        if(_oncePerUser == true)
         {
             PlayerPrefs.SetInt("AnaliticBlocking" + _eventName, 1);
             this.enabled = false;

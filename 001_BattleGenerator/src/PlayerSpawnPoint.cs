@@ -17,7 +17,7 @@ public class PlayerSpawnPoint : MonoBehaviour
 
         humanData.CurrentHealth = humanData.MaxHealth;
         
-        DZInteractiveObject.InteractiveObject gameObject = AdapterRPGtoTPC.SpawnerRPGObjects.Spawn(humanData);
+        TPC_Controller.DZInteractiveObject.InteractiveObject gameObject = AdapterRPGtoTPC.SpawnerRPGObjects.Spawn(humanData);
 
         foreach (var b in gameObject.ObjTransform.parent
             .GetComponentsInChildren<Transform>())

@@ -8,6 +8,7 @@ public class StoreListner : MonoBehaviour, IStoreListener
 
     void Start()
     {
+        Init();
     }
 
     // initializes Unity IAP

@@ -1,0 +1,9 @@
+/// <summary>
+/// The armory card panel's filter: every item, those still to buy, or those bought.
+/// </summary>
+public enum ItemCardPanelManagerStates
+{
+    All,
+    Store,
+    Equip
+}
