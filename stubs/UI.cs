@@ -50,6 +50,12 @@ namespace UnityEngine.Events
                 if (call.target == null) continue;
                 object[] callArgs = call.argument != null ? new[] { call.argument } : args;
                 MethodInfo m = EngineLoop.Find(call.target.GetType(), call.methodName, callArgs.Length);
+                if (m == null && callArgs.Length > 0)
+                {
+                    // A method without parameters may be chosen for any event (the inspector's void call).
+                    m = EngineLoop.Find(call.target.GetType(), call.methodName, 0);
+                    callArgs = new object[0];
+                }
                 if (m != null) EngineLoop.Guard(() => m.Invoke(call.target, callArgs));
             }
             foreach (Delegate d in _listeners.ToArray()) EngineLoop.Guard(() => d.DynamicInvoke(args));
