@@ -60,7 +60,13 @@ public static partial class Scenes
         GameObject camera = Obj("Camera", null, 0, 1.6f, -8);
         Add<ArmoryMenuCameraController>(camera, "_startViewPoint", start.transform, "_statsViewPoint", stats.transform);
         Add<AudioSetterOnStart>(Obj("Audio"), "_musicMixer", MusicGroup, "_effectMixer", EffectsGroup);
-        Obj("Purchasing").AddComponent<StoreListner>();
+        GameObject purchasing = Obj("Purchasing");
+        purchasing.AddComponent<StoreListner>();
+        // The checker lives beside the store, not in the shop: for a purchase the store completes
+        // while the shop is closed, it opens the shop (its window) and completes it there.
+        GameObject shop;
+        HasPrefab("Shop", out shop);
+        Add<InAppsGoldChecker>(purchasing, "_prefub", shop.transform);
     }
 
     /// <summary>
@@ -294,8 +300,8 @@ file static class MenuParts
     }
 
     /// <summary>
-    /// The shop: its own canvas, InAppsManager, a gold pack a product, the spinner, the checker
-    /// and close; the error and complete panels are its prefabs.
+    /// The shop: its own canvas, InAppsManager, a gold pack a product, the spinner and close
+    /// (the checker opens it from the scene); the error and complete panels are its prefabs.
     /// </summary>
     public static GameObject Shop()
     {
@@ -315,9 +321,6 @@ file static class MenuParts
             "_okeyButton", ArtButton("Ok", error.transform, "btn_ok", 0, -80, panel, "OnClose"), "_repeatButton", repeat,
             "_errorTitleText", Label("ErrorTitle", error.transform, "", 0, 80), "_errorDescriptionText", Label("ErrorText", error.transform));
 
-        GameObject checker = Prefab("PurchaseChecker");
-        Label("CheckerText", checker.transform, "Checking the purchase");
-
         GameObject shop = Prefab("Shop");
         ((RectTransform)shop.transform).rect = new Rect(-500, -300, 1000, 600);
         shop.AddComponent<Canvas>();
@@ -328,7 +331,6 @@ file static class MenuParts
         GameObject spinner = Picture("Spinner", shop.transform, "spinner").gameObject;
         spinner.SetActive(false);
         InAppsLoadingSpinner spin = Add<InAppsLoadingSpinner>(shop, "_spinner", spinner.transform);
-        Add<InAppsGoldChecker>(shop, "_prefub", checker.transform);
         for (int i = 0; i < 5; i++)
         {
             GameObject pack = ArtButton("Gold" + packs[i], shop.transform, sprites[i].name, -400 + i * 200, 0, spin, "StartSpin");
