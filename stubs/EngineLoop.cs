@@ -294,7 +294,8 @@ namespace UnityEngine
 
         internal void Tick()
         {
-            if (Stopped || Owner == null) return;
+            if (Owner == null) Stopped = true;
+            if (Stopped) return;
             if (_inner != null && !_inner.Stopped) return;
             if (Time.frameCount <= _frame && !(WaitsEndOfFrame && EngineLoop.InEndOfFrame && Time.frameCount == _frame)) return;
             if ((_realtime ? EngineLoop.Realtime : Time.time) < _until) return;
