@@ -174,7 +174,7 @@ public static class Program
             if (kind != "player")
             {
                 int n = 1;
-                while (UnityEngine.Object.FindObjectsOfType<Transform>().Any(t => t.name == kind + n) || _named.Contains(kind + n)) n++;
+                while (_named.Contains(kind + n)) n++;
                 kind += n;
                 _named.Add(kind);
             }

@@ -81,15 +81,14 @@ namespace UnityEngine
 
         public static Quaternion Inverse(Quaternion q)
         {
-            // A default (all zero) quaternion counts as identity, as Unity treats new Quaternion().
-            if (q.x == 0 && q.y == 0 && q.z == 0 && q.w == 0) return identity;
+            q = q.OrIdentity();
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
         {
-            if (a.w == 0 && a.x == 0 && a.y == 0 && a.z == 0) a = identity;
-            if (b.w == 0 && b.x == 0 && b.y == 0 && b.z == 0) b = identity;
+            a = a.OrIdentity();
+            b = b.OrIdentity();
             return new Quaternion(
                 a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
                 a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
@@ -100,9 +99,13 @@ namespace UnityEngine
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
             Quaternion r = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
-            if (q.x == 0 && q.y == 0 && q.z == 0 && q.w == 0) return v;
             return new Vector3(r.x, r.y, r.z);
         }
+
+        /// <summary>
+        /// A default (all zero) quaternion counts as identity, as Unity treats new Quaternion().
+        /// </summary>
+        private Quaternion OrIdentity() { return x == 0 && y == 0 && z == 0 && w == 0 ? identity : this; }
 
         public override string ToString() { return string.Format("({0:0.00}, {1:0.00}, {2:0.00}, {3:0.00})", x, y, z, w); }
     }
