@@ -58,7 +58,7 @@ public static partial class Scenes
         SpawnerRPGObjects.Spawn(enemy);
 
         Transform canvas = NewCanvas();
-        Button attack = SpriteBtn("AttackButton", canvas, "btn_attack", null, null, 300, -200);
+        Button attack = ArtButton("AttackButton", canvas, "btn_attack", 300, -200).GetComponent<Button>();
         Joystick joystick = Ui("BlockJoystick", canvas, -300, -200, 200, 200).AddComponent<Joystick>();
         Picture("JoystickBase", joystick.transform, "joystick");
         attack.gameObject.SetActive(false);
@@ -90,7 +90,7 @@ public static partial class Scenes
         MainMenuManager manager = Add<MainMenuManager>(Obj("MainMenuManager"), "_playerSpawnPoint", point.transform,
             "_mainMenu", main, "_fightPit", pit, "_armory", armory, "_preferences", preferences);
         string[] buttons = { "ToMainMenu", "OnMainMenu", "ToFightPit", "OnFightPit", "ToArmory", "OnArmory", "ToPreferences", "OnPreferences" };
-        for (int i = 0; i < buttons.Length; i += 2) SpriteBtn(buttons[i], canvas, "btn_" + buttons[i].Substring(2).ToLowerInvariant(), manager, buttons[i + 1], -300 + i * 75, -250);
+        for (int i = 0; i < buttons.Length; i += 2) ArtButton(buttons[i], canvas, "btn_" + buttons[i].Substring(2).ToLowerInvariant(), -300 + i * 75, -250, manager, buttons[i + 1]);
     }
 }
 
@@ -249,32 +249,6 @@ file static class ArenaParts
         GameObject canvas = Ui("Canvas", null, 0, 0, 800, 600);
         canvas.AddComponent<Canvas>();
         return canvas.transform;
-    }
-
-    /// <summary>
-    /// MessagesManager with its dialog (title, text) and message panels, both hidden.
-    /// </summary>
-    public static void Messages(Transform canvas)
-    {
-        GameObject dialog = Picture("Dialog", canvas, "dialog", 0, 0).gameObject;
-        Text title = Label("DialogTitle", dialog.transform, "", 0, 60);
-        Text text = Label("DialogText", dialog.transform, "", 0, 0);
-        GameObject message = Picture("Message", canvas, "message", 0, 200).gameObject;
-        Text messageText = Label("MessageText", message.transform, "", 0, 0);
-        dialog.SetActive(false);
-        message.SetActive(false);
-        Add<MessagesManager>(Ui("Messages", canvas), "_dialogPanel", dialog, "_dialogTitle", title, "_dialogText", text,
-            "_messagePanel", message, "_messageText", messageText);
-    }
-
-    /// <summary>
-    /// A button with a named sprite; its click calls target.method when there is a target.
-    /// </summary>
-    public static Button SpriteBtn(string name, Transform parent, string sprite, UnityEngine.Object target, string method, float x, float y)
-    {
-        Button b = Btn(name, parent, target, method, null, x, y);
-        b.GetComponent<Image>().sprite = Sprite(sprite);
-        return b;
     }
 
     public static GameObject Turned(GameObject go, float yaw)

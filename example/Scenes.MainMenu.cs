@@ -44,15 +44,7 @@ public static partial class Scenes
         glory.AddComponent<CurrentGloryShower>();
         glory.AddComponent<AddProgressForSomeClicks>();
 
-        GameObject dialog = Picture("Dialog", canvas.transform, "dialog").gameObject;
-        Text dialogTitle = Label("DialogTitle", dialog.transform, "", 0, 60);
-        Text dialogText = Label("DialogText", dialog.transform);
-        GameObject message = Picture("Message", canvas.transform, "message", 0, 250).gameObject;
-        Text messageText = Label("MessageText", message.transform);
-        dialog.SetActive(false);
-        message.SetActive(false);
-        Add<MessagesManager>(Ui("Messages", canvas.transform), "_dialogPanel", dialog, "_dialogTitle", dialogTitle,
-            "_dialogText", dialogText, "_messagePanel", message, "_messageText", messageText);
+        Messages(canvas.transform);
 
         GameObject start = Obj("CameraStart", null, 0, 1.6f, -8);
         GameObject stats = Obj("CameraStats", null, 1.2f, 1.4f, -3);
@@ -350,17 +342,6 @@ file static class MenuParts
         GameObject w = Prefab(name);
         ((RectTransform)w.transform).rect = new Rect(-500, -300, 1000, 600);
         return w;
-    }
-
-    /// <summary>
-    /// A button with its art, and the call its click makes where the inspector sets one.
-    /// </summary>
-    public static GameObject ArtButton(string name, Transform parent, string sprite, float x, float y,
-        Object target = null, string method = null, object argument = null)
-    {
-        Button b = Btn(name, parent, target, method, argument, x, y);
-        b.GetComponent<Image>().sprite = Sprite(sprite);
-        return b.gameObject;
     }
 
     /// <summary>
