@@ -45,4 +45,16 @@ public class TutorialTests : GameTest
         Play("wait 1.1");
         Assert.Equal(1, Logged("Tutorial completed"));
     }
+
+    [Fact]
+    public void ThePauseButtonLeadsToTheMenuAfterABattleLeftThroughThePauseMenu()
+    {
+        Data.CurrentGold = 1000;
+        Data.Save();
+        Play("click Deathmatch", "click Low", "wait 1", "key Escape", "click Menu", "click ConfirmLeave");
+        Play("click Back", "click Settings", "click RestartTutorial", "wait 0.5", "click PauseButton");
+        Assert.Equal("Settings", Text("Title"));
+        Assert.Null(GameObject.Find("AttackButton"));
+        Assert.DoesNotContain("Analytics: Menu_", Log.ToString().Replace("Analytics: Menu_DM_low", ""));
+    }
 }

@@ -11,9 +11,9 @@ namespace BattleGenerator
         public static event Action<BattleResult> OnFinish;
 
         /// <summary>
-        /// The battle being fought; null once it is finished.
+        /// The battle being fought; null once it is finished, or left for the tutorial.
         /// </summary>
-        public static BattleStartParams CurrentBattleParams { get; private set; }
+        public static BattleStartParams CurrentBattleParams { get; internal set; }
 
         public static BattleResult LastResult { get; private set; }
 

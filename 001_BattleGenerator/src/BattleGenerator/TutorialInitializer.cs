@@ -17,6 +17,8 @@ namespace BattleGenerator.Tutorial
 
         private void Start()
         {
+            // A battle left through the pause menu is no longer current: the pause button here leads to the menu.
+            StaticBattleGenerator.CurrentBattleParams = null;
             // The steps show these controls when they ask for them.
             AttackButton.gameObject.SetActive(false);
             BlockJoystick.gameObject.SetActive(false);
