@@ -37,6 +37,17 @@ public class ArmoryTests : GameTest
     }
 
     [Fact]
+    public void AnItemOnlyLookedAtIsNotCarriedOnceTheArmoryCloses()
+    {
+        Data.CurrentGold = 1000;
+        Data.Save();
+        Play("click Armory", "click TwoHandTab", "click Back", "click Character", "click Health", "click Confirm");
+        GameData.Unload();
+        Assert.Equal(3, StaticCharacterCustomizator.HasObjectIn(CarringType.MeleeWeapon).Appearance);
+        Assert.Single(Data.GetPurchasedItems());
+    }
+
+    [Fact]
     public void RemoteSettingsOfVersionOneReplaceTheCatalogue()
     {
         try

@@ -27,6 +27,14 @@ public class ArmoryManager : MonoBehaviour
         OnOneHand();
     }
 
+    /// <summary>
+    /// The armory closes: the cards' previews on the character, never saved, are dropped.
+    /// </summary>
+    private void OnDisable()
+    {
+        StaticCharacterCustomizator.Unload();
+    }
+
     public void OnOneHand()
     {
         ChangeArmoryState(ArmoryState.oneHandWeapons);
