@@ -74,4 +74,27 @@ public class MaceHintTests : GameTest
         Assert.Equal(2, Logged("Analytics: Start_5th_battle_with_Gladius"));
         Assert.Null(GameObject.Find("NeedWeaponWindow"));
     }
+
+    [Fact]
+    public void TheAdPathGrantsTheMaceOnlyOnceTheAdIsWatched()
+    {
+        AtTheFifthBattle(50);
+        Lose();
+        Play("click ToMenu");
+        Lose();
+        AdsManager.InternetOn = false;
+        Play("click MaceAds");
+        Find("Dialog");
+        Assert.Single(Data.GetPurchasedItems());
+        Assert.Equal(3, StaticCharacterCustomizator.HasObjectIn(CarringType.MeleeWeapon).Appearance);
+
+        AdsManager.InternetOn = true;
+        Play("click Title", "click MaceAds");
+        Assert.Equal(1, Logged("Ads: rewarded video getItemMarket watched"));
+        Assert.Equal(0, Logged("Analytics: Help_window_with_Mace_Equip"));
+        GameData.Unload();
+        Assert.Equal(0, Data.CurrentGold);
+        Assert.Equal(7, StaticCharacterCustomizator.HasObjectIn(CarringType.MeleeWeapon).Appearance);
+        Assert.Equal(2, Data.GetPurchasedItems().Length);
+    }
 }

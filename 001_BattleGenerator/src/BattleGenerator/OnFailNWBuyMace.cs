@@ -18,6 +18,7 @@ namespace BattleGenerator
             // The data is reloaded so that an earlier purchase of the mace is found even if this
             // session's copy is stale.
             GameData.Unload();
+            wpn = null;
             foreach (var item in GameData.GetGameData().GetPurchasedItems())
             {
                 Weapon wp = item as Weapon;
@@ -30,14 +31,11 @@ namespace BattleGenerator
             }
             if(wpn == null)
             {
-                // The mace is added to purchases before the gold check. On the ad path it stays
-                // owned even if the ad is never shown.
                 wpn = RPGObjectsAsset.Instance.GetWeapon(7, WeaponType.Club);
-                GameData.GetGameData().AddPurchasedItem(wpn);
                 if (GameData.GetGameData().CurrentGold >= 120)
                 {
-                    // Gold is charged only after the item is granted, and only when at least 120
-                    // is available.
+                    // The mace is granted for 120 gold here, or on the ad path once the ad is watched.
+                    GameData.GetGameData().AddPurchasedItem(wpn);
                     GameData.GetGameData().CurrentGold -= 120;
                     MediatorUnityAnalytics.SendEvent("Help_window_with_Mace_Buy", AnalyticEventOnBtnUp.dictionryForAnalityc);
                     OnMaceBayed();
@@ -95,6 +93,7 @@ namespace BattleGenerator
         {
             // When the ad path is taken, the player's remaining gold is set to zero.
             GameData.GetGameData().CurrentGold = 0;
+            GameData.GetGameData().AddPurchasedItem(wpn);
             OnMaceBayed();
         }
 
