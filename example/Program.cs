@@ -112,6 +112,11 @@ public static class Program
             case "internet":
                 AdsManager.InternetOn = c[1] == "on";
                 break;
+            case "remote":
+                Dictionary<string, string> keys = new Dictionary<string, string>();
+                for (int i = 1; i + 1 < c.Length; i += 2) keys[c[i]] = c[i + 1];
+                RemoteSettings.Set(keys);
+                break;
             case "ads":
                 AdsManager.AdsOn = c[1] == "on";
                 break;
@@ -192,6 +197,8 @@ public static class Program
             {
                 Text text = c as Text;
                 if (text != null && text.enabled) Console.WriteLine("  " + t.name + ": " + text.text);
+                Slider slider = c as Slider;
+                if (slider != null && slider.enabled) Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0}: {1:0.##}", t.name, slider.value));
                 Image image = c as Image;
                 if (image != null && image.enabled)
                 {

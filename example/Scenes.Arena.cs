@@ -157,6 +157,7 @@ file static class ArenaParts
         GameObject panel;
         if (HasPrefab("PausePanel", out panel)) return panel.transform;
         panel = Prefab("PausePanel");
+        Add<TimeScaleLimitContainer>(panel, "_scale", 0f);
         Label("PauseTitle", panel.transform, "Pause", 0, 100);
         GameObject menu = Picture("Menu", panel.transform, "btn_menu").gameObject;
         GameObject confirm = Ui("LeaveConfirm", panel.transform, 0, 0, 400, 200);

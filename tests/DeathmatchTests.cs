@@ -38,9 +38,14 @@ public class DeathmatchTests : GameTest
         Data.Save();
         Play("click Deathmatch", "click Low", "key Escape");
         Find("PausePanel");
+        float time = Time.time;
+        Play("wait 1");
+        Assert.Equal(time, Time.time);
         Play("key Escape");
         Assert.Null(GameObject.Find("PausePanel(Clone)"));
+        Assert.Equal(1f, Time.timeScale);
         Play("key Escape", "click Menu", "click ConfirmLeave");
+        Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1, Logged("Analytics: Menu_DM_low"));
         Assert.Equal("Deathmatch", Text("Title"));
         GameData.Unload();
