@@ -29,8 +29,6 @@ public class MainMenuManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        // Every time this menu wakes, it adds gold to the save and writes it to storage.
-        GameData.GetGameData().CurrentGold += 10000009;
         GameData.GetGameData().Save();
         CharacterUpdate();
     }
