@@ -53,6 +53,22 @@ public class MenuTests : GameTest
         Assert.Equal(10000, Data.CurrentGold);
     }
 
+    [Fact]
+    public void AnEventOncePerUserIsSentOnceEverAndOncePerSessionOnceASceneLoad()
+    {
+        Play("click Settings", "click Review 2", "click News 2", "scene 0", "click Review", "click News");
+        Assert.Equal(1, Logged("Analytics: Settings_Review"));
+        Assert.Equal(2, Logged("Analytics: Settings_News"));
+    }
+
+    [Fact]
+    public void TheOtherMainMenuLeavesTheGoldAlone()
+    {
+        Play("scene 3");
+        GameData.Unload();
+        Assert.Equal(0, Data.CurrentGold);
+    }
+
     private static void AssertVolumes(float music, float effects)
     {
         float value;
