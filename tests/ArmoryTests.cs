@@ -37,6 +37,16 @@ public class ArmoryTests : GameTest
     }
 
     [Fact]
+    public void TheNextButtonIsHiddenOnTheOnlyArmourCard()
+    {
+        Data.CurrentGold = 1000;
+        Data.Save();
+        Play("click Armory", "click ArmorTab", "click Buy", "click Equip");
+        Assert.Equal("Leather armour", Text("ItemName"));
+        Assert.Throws<System.ArgumentException>(() => Find("Next"));
+    }
+
+    [Fact]
     public void AnItemOnlyLookedAtIsNotCarriedOnceTheArmoryCloses()
     {
         Data.CurrentGold = 1000;

@@ -176,7 +176,14 @@ public class ItemCardPanelManager : MonoBehaviour
         if (previous)
         {
             _listCount--;
-            _nextButton.SetActive(true);
+            if (_listCount == _itemsList.Count - 1 && _armoryManager.ArmoryCurrentState == ArmoryManager.ArmoryState.armors)
+            {
+                _nextButton.SetActive(false);
+            }
+            else
+            {
+                _nextButton.SetActive(true);
+            }
             if (_listCount >= 0)
             {
                 if (_listCount == 0)
@@ -283,8 +290,8 @@ public class ItemCardPanelManager : MonoBehaviour
         }
         else
         {
-            // Assumes _listCount is within range. At the first or last category the index is never
-            // wrapped, so stepping past the end there indexes outside the list.
+            // The index is never wrapped; the buttons are hidden at the first one-hand card and at
+            // the last armor card.
             _cardInfo.CardConfiguration(_itemsList[_listCount]);
             if (_listCount <= 0)
             {
