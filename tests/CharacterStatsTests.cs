@@ -1,3 +1,4 @@
+using DZ_RPG_Engine;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -8,8 +9,11 @@ public class CharacterStatsTests : GameTest
     public void ConfirmedPointsTakeTheirGoldRaiseTheStatsAndAreLogged()
     {
         Data.CurrentGold = 1000;
+        Data.MainCharacter.ClosedOnHuman.TryCarryObject(CarringType.rightHand, RPGObjectsAsset.Instance.GetWeapon(1, WeaponType.Shield));
         Data.Save();
         Play("click Character", "click Health 2", "click Strength", "wait 1");
+        // The speed bar follows the heaviest weapon carried (the gladius, 3), not the last (the buckler, 2).
+        Assert.Equal(1 / Mathf.Sqrt(3), Find("SpeedSaved").GetComponent<Image>().fillAmount, 3);
         Assert.Equal("12", Text("HealthValue"));
         Assert.Equal("11", Text("StrengthValue"));
         Assert.Equal("2", Text("HealthCount"));
@@ -20,9 +24,9 @@ public class CharacterStatsTests : GameTest
         GameObject total = Find("Total");
 
         Play("click Confirm", "wait 1");
-        Assert.Equal(1, Logged("Analytics: Upgrade_HP_9"));
-        Assert.Equal(1, Logged("Analytics: Upgrade_HP_10"));
-        Assert.Equal(1, Logged("Analytics: Upgrade_ST_9"));
+        Assert.Equal(1, Logged("Analytics: Upgrade_HP_11"));
+        Assert.Equal(1, Logged("Analytics: Upgrade_HP_12"));
+        Assert.Equal(1, Logged("Analytics: Upgrade_ST_11"));
         Assert.False(total.activeSelf);
         Assert.Equal(current.fillAmount, saved.fillAmount);
         GameData.Unload();

@@ -113,17 +113,17 @@ public class CharacterParamsCard : MonoBehaviour
     {
         for (int i = _healthCounter; i > 0; i--)
         {
-            // Assumes stats were already raised elsewhere. For MaxHealth 12 and two pending
-            // points, this sends Upgrade_HP_9 and then Upgrade_HP_10.
-            MediatorUnityAnalytics.SendEvent("Upgrade_HP_" + (GameData.GetGameData().MainCharacter.MaxHealth - i - 1), AnalyticEventOnBtnUp.dictionryForAnalityc);
+            // Stats were already raised elsewhere. For MaxHealth 12 and two pending points, this
+            // sends Upgrade_HP_11 and then Upgrade_HP_12.
+            MediatorUnityAnalytics.SendEvent("Upgrade_HP_" + (GameData.GetGameData().MainCharacter.MaxHealth - i + 1), AnalyticEventOnBtnUp.dictionryForAnalityc);
         }
         for (int i = _strengthCounter; i > 0; i--)
         {
-            MediatorUnityAnalytics.SendEvent("Upgrade_ST_" + (GameData.GetGameData().MainCharacter.MaxSterngth - i - 1), AnalyticEventOnBtnUp.dictionryForAnalityc);
+            MediatorUnityAnalytics.SendEvent("Upgrade_ST_" + (GameData.GetGameData().MainCharacter.MaxSterngth - i + 1), AnalyticEventOnBtnUp.dictionryForAnalityc);
         }
         for (int i = _enduranceCounter; i > 0; i--)
         {
-            MediatorUnityAnalytics.SendEvent("Upgrade_EN_" + (GameData.GetGameData().MainCharacter.MaxEndurence - i - 1), AnalyticEventOnBtnUp.dictionryForAnalityc);
+            MediatorUnityAnalytics.SendEvent("Upgrade_EN_" + (GameData.GetGameData().MainCharacter.MaxEndurence - i + 1), AnalyticEventOnBtnUp.dictionryForAnalityc);
         }
         
         _healthCounter = 0;

@@ -116,7 +116,7 @@ public class MainCharacteraramsDelta : MonoBehaviour
             {
                 float currentMass = Mathf.Sqrt(w.Mass);
 
-                if (w.Length > 0f)
+                if (w.Length > 0f && currentMass > maxWeaponMass)
                 {
                     maxWeaponMass = currentMass;
                 }
