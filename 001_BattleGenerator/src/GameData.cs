@@ -54,12 +54,13 @@ public class GameData
         get { return _currentProgress; }
         set
         {
+            value = Mathf.Clamp(value, 0, 30);
             if (_currentProgress != value && OnRaitingChanged != null)
             {
                 OnRaitingChanged(value);
             }
 
-            _currentProgress = Mathf.Clamp(value, 0, 30);
+            _currentProgress = value;
         }
     }
 
@@ -114,9 +115,14 @@ public class GameData
             new FileStream(Path.Combine(Application.persistentDataPath, _saveFileName), FileMode.Open,
                 FileAccess.Read, FileShare.None);
 
-        _instance = formatter.Deserialize(stream) as GameData;
-
-        stream.Close();
+        try
+        {
+            _instance = formatter.Deserialize(stream) as GameData;
+        }
+        finally
+        {
+            stream.Close();
+        }
 
         foreach (var carryObject in _instance._mainCharacter.ClosedOnHuman.AllCarringObjects)
         {
