@@ -268,8 +268,6 @@ namespace BattleGenerator
             : base(sceneID, resultHandler)
         {
             _wariors = wariors;
-            // This local shadows the field, and the field is assigned from it at the end.
-            int _enemiesCount = 0;
             foreach (HumanCharacter[] group in _wariors)
             {
                 // A group holding any player-controlled fighter counts as allies, so none of its
@@ -288,7 +286,6 @@ namespace BattleGenerator
                     _enemiesCount += group.Length;
                 }
             }
-            this._enemiesCount = _enemiesCount;
         }
 
         public HumanCharacter[][] Wariors

@@ -11,7 +11,7 @@ namespace BattleGenerator
     public class CommandMathSpawnSystem : MonoBehaviour
     {
         private Dictionary<Transform, HumanCharacter> _spawnedWariors = new Dictionary<Transform, HumanCharacter>();
-        private bool _mathCompleted;
+        private bool _matchCompleted;
         private int _fractionIndex = 1;
         private int _playerFraction = 1;
 
@@ -23,7 +23,6 @@ namespace BattleGenerator
                 StaticBattleGenerator.CurrentFragsCount = 0;
                 StaticBattleGenerator.CurrentEnemiesCount = 0;
                 BattleSPCommandMatch battle = StaticBattleGenerator.CurrentBattleParams as BattleSPCommandMatch;
-                StaticBattleGenerator.CurrentEnemiesCount = 0;
                 foreach (HumanCharacter[] group in battle.Wariors)
                 {
                     int groupSeatIndex = 0;
@@ -41,19 +40,18 @@ namespace BattleGenerator
                             groupEnemiesCounter = -1;
                             _playerFraction = _fractionIndex;
                         }
-                        int seatsInFraction = 0;
-                        seatsInFraction = _fractionIndex-1;
+                        int fractionSeatsIndex = _fractionIndex-1;
                         // If there are more groups than seat parents, the extra groups share the
                         // last one. Likewise, extra members of a group share the last seat.
-                        if (seatsInFraction >= transform.childCount)
+                        if (fractionSeatsIndex >= transform.childCount)
                         {
-                            seatsInFraction = transform.childCount-1;
+                            fractionSeatsIndex = transform.childCount-1;
                         }
-                        if (groupSeatIndex >= transform.GetChild(seatsInFraction).childCount)
+                        if (groupSeatIndex >= transform.GetChild(fractionSeatsIndex).childCount)
                         {
-                            groupSeatIndex = transform.GetChild(seatsInFraction).childCount - 1;
+                            groupSeatIndex = transform.GetChild(fractionSeatsIndex).childCount - 1;
                         }
-                        SpawnCharacterInRandomPoint(character, transform.GetChild(seatsInFraction).GetChild(groupSeatIndex),_fractionIndex);
+                        SpawnCharacterInRandomPoint(character, transform.GetChild(fractionSeatsIndex).GetChild(groupSeatIndex),_fractionIndex);
                         groupSeatIndex++;
                     }
                     if (groupEnemiesCounter > 0)
@@ -80,11 +78,11 @@ namespace BattleGenerator
             _spawnedWariors.Remove(humTransform);
             // The body stays for 5 seconds before its root object is removed.
             Destroy(humTransform.root.gameObject, 5f);
-            // _mathCompleted makes sure Finish is called at most once, whichever of the two end
+            // _matchCompleted makes sure Finish is called at most once, whichever of the two end
             // conditions comes first.
-            if (hum.ControlledByPlayer && !_mathCompleted)
+            if (hum.ControlledByPlayer && !_matchCompleted)
             {
-                _mathCompleted = true;
+                _matchCompleted = true;
                 StaticBattleGenerator.Finish(new BattleResult(StaticBattleGenerator.CurrentBattleParams, false, StaticBattleGenerator.CurrentFragsCount));
             }
             else
@@ -101,9 +99,9 @@ namespace BattleGenerator
                     StaticBattleGenerator.CurrentEnemiesCount--;                   
                 }
                                
-                if (StaticBattleGenerator.CurrentEnemiesCount<=0 && _mathCompleted == false)
+                if (StaticBattleGenerator.CurrentEnemiesCount<=0 && _matchCompleted == false)
                 {
-                    _mathCompleted = true;
+                    _matchCompleted = true;
                     StaticBattleGenerator.Finish(new BattleResult(StaticBattleGenerator.CurrentBattleParams, true, StaticBattleGenerator.CurrentFragsCount));
 
                 }
@@ -112,10 +110,9 @@ namespace BattleGenerator
 
         private void SpawnCharacterInRandomPoint(HumanCharacter humChar, Transform spawnPoint, int fraction)
         {
-            Transform point = spawnPoint;
             humChar.FractionMask = fraction;
-            humChar.Position = point.position;
-            humChar.Orientation = point.rotation;
+            humChar.Position = spawnPoint.position;
+            humChar.Orientation = spawnPoint.rotation;
             humChar.CurrentHealth = humChar.MaxHealth;
             humChar.CurrentEndurence = humChar.MaxEndurence;
             TPC_Controller.DZInteractiveObject.InteractiveObject obj = AdapterRPGtoTPC.SpawnerRPGObjects.Spawn(humChar);

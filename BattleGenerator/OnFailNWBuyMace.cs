@@ -74,17 +74,17 @@ namespace BattleGenerator
             {
                 item.SetActive(true);
             }
-            RPGGameObject o = null;
+            RPGGameObject meleeWeapon = null;
             foreach (var item in GameData.GetGameData().MainCharacter.ClosedOnHuman.AllCarringObjects)
             {
                 if(item.UsedClosingType == CarringType.MeleeWeapon)
                 {
-                    o = item.CarredRPGGameObject;
+                    meleeWeapon = item.CarredRPGGameObject;
                 }
             }
-            // The current melee weapon is unequipped before the mace is carried. o may be null
+            // The current melee weapon is unequipped before the mace is carried. It may be null
             // when no melee weapon is equipped.
-            GameData.GetGameData().MainCharacter.ClosedOnHuman.Breake(o);
+            GameData.GetGameData().MainCharacter.ClosedOnHuman.Breake(meleeWeapon);
             GameData.GetGameData().MainCharacter.ClosedOnHuman.TryCarryObject(CarringType.MeleeWeapon, wpn);
             GameData.GetGameData().Save();
         }

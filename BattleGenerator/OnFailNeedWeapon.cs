@@ -13,8 +13,7 @@ namespace BattleGenerator
         {
 
             // Only command matches are checked. Other kinds of battle give null and show nothing.
-            BattleSPCommandMatch spctm = StaticBattleGenerator.LastResult.StartParams as BattleSPCommandMatch;
-            CheckComandMatch(spctm);
+            CheckComandMatch(StaticBattleGenerator.LastResult.StartParams as BattleSPCommandMatch);
         }
 
         private void CheckComandMatch(BattleSPCommandMatch commandMatch)
@@ -24,19 +23,19 @@ namespace BattleGenerator
             // 1 or more counts as too strong.
             float mostDamage = 1;
             float mostProtection = 0;
-            int myComN = 0;
-            for (int cn = 0; cn < commandMatch.Wariors.Length; cn++)
+            int playerTeam = 0;
+            for (int team = 0; team < commandMatch.Wariors.Length; team++)
             {
-                foreach (var item in commandMatch.Wariors[cn])
+                foreach (var item in commandMatch.Wariors[team])
                 {
                     if (item.ControlledByPlayer)
                     {
                         // The team holding the player-controlled warrior is taken as the player's
                         // side. Every other team is treated as enemies.
-                        myComN = cn;
-                        foreach (var item1 in item.ClosedOnHuman.AllCarringObjects)
+                        playerTeam = team;
+                        foreach (var carried in item.ClosedOnHuman.AllCarringObjects)
                         {
-                            Weapon wp = item1.CarredRPGGameObject as Weapon;
+                            Weapon wp = carried.CarredRPGGameObject as Weapon;
                             if (wp != null)
                             {
                                 if (wp.Weapon_Type == WeaponType.Sword || wp.Weapon_Type == WeaponType.Club)
@@ -49,14 +48,14 @@ namespace BattleGenerator
                     }
                 }
             }
-            for (int cn1 = 0; cn1 < commandMatch.Wariors.Length; cn1 ++)
+            for (int team = 0; team < commandMatch.Wariors.Length; team ++)
             {
-                foreach (var item in commandMatch.Wariors[cn1])
+                foreach (var item in commandMatch.Wariors[team])
                 {
-                    if (myComN == cn1) continue;
-                    foreach (var item1 in item.ClosedOnHuman.AllCarringObjects)
+                    if (playerTeam == team) continue;
+                    foreach (var carried in item.ClosedOnHuman.AllCarringObjects)
                     {
-                        ClothArmor ca = item1.CarredRPGGameObject as ClothArmor;
+                        ClothArmor ca = carried.CarredRPGGameObject as ClothArmor;
                         if (ca != null)
                         {
                             mostProtection = Mathf.Max(mostProtection, ca.ArmorPower);

@@ -8,8 +8,8 @@ namespace BattleGenerator
         {
             _image = GetComponent<Image>();
             Sprite sprToSet = null;
-            // Unused here, but calling it still reads the league state.
-            int cbi = TournamentAdapterStatic.GetCurrentLigaBattleIndex();
+            // The result is not used here; the call only reads the league state.
+            TournamentAdapterStatic.GetCurrentLigaBattleIndex();
             // Progress 0 shows no banner, which also keeps the index - 1 below within range.
             if (GameData.GetGameData().CurrentProgress > 0)
             {

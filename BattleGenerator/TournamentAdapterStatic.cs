@@ -134,25 +134,25 @@ namespace BattleGenerator
             {
                 return (float)GetCurrentLigaBattleIndex() / GetCurrentLigaBattlesCount();
             }
-            // trn ends as the first index of the current arena and beg as the last index. The
+            // first ends as the first index of the current arena and end as the last index. The
             // arena's battles are assumed to be contiguous in AllBattles.
-            int trn = -1;
-            int beg = 0;
+            int first = -1;
+            int end = 0;
             for (int i = 0; i < TournamentAsset.Instance.AllBattles.Length; i++)
             {
                 if (TournamentAsset.Instance.AllBattles[TournamentAdapterStatic.GetCurrentBattleIndex()].ArenaNum == TournamentAsset.Instance.AllBattles[i].ArenaNum)
                 {
-                    if (trn == -1)
+                    if (first == -1)
                     {
-                        trn = i;
+                        first = i;
                     }
-                    beg = i;
+                    end = i;
                 }
             }
-            beg++;
+            end++;
             // Example: an arena spans indices 5..9 and the current index is 7, giving (7 - 5) /
             // (10 - 5) = 0.4.
-            return (float)(TournamentAdapterStatic.GetCurrentBattleIndex() - trn) / (beg - trn);
+            return (float)(TournamentAdapterStatic.GetCurrentBattleIndex() - first) / (end - first);
         }
 
         public static int GetCurrentLigaBattlesCount()
@@ -161,16 +161,16 @@ namespace BattleGenerator
             {
                 return PlayerPrefs.GetInt("afterStoryCurrentBattlesCount", _afterStoryBaseBatlsCount);
             }
-            int q = 0;
+            int count = 0;
             // Counts every story battle that shares the current battle's ArenaNum.
             for (int i = 0; i < TournamentAsset.Instance.AllBattles.Length; i++)
             {
                 if (TournamentAsset.Instance.AllBattles[TournamentAdapterStatic.GetCurrentBattleIndex()].ArenaNum == TournamentAsset.Instance.AllBattles[i].ArenaNum)
                 {
-                    q++;
+                    count++;
                 }
             }
-            return q;
+            return count;
         }
 
         public static int GetCurrentLigaBattleIndex()
@@ -181,7 +181,7 @@ namespace BattleGenerator
                 // agree on 0 when the key is missing.
                 return PlayerPrefs.GetInt("afterStoryCurrentBattle", 0);
             }
-            int q = 0;
+            int index = 0;
             for (int i = 0; i < TournamentAsset.Instance.AllBattles.Length; i++)
             {
                 // Counts only the earlier battles of the same arena, which gives the 0-based
@@ -189,10 +189,10 @@ namespace BattleGenerator
                 if (TournamentAsset.Instance.AllBattles[TournamentAdapterStatic.GetCurrentBattleIndex()].ArenaNum == TournamentAsset.Instance.AllBattles[i].ArenaNum &&
                     GetCurrentBattleIndex() > i)
                 {
-                    q++;
+                    index++;
                 }
             }
-            return q;
+            return index;
         }
 
 
