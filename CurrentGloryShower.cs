@@ -10,44 +10,44 @@ public class CurrentGloryShower : MonoBehaviour
     /// Static, so the displayed value continues from where the last panel left off instead of
     /// counting up from 0 again. The target comes from CurrentProgress.
     /// </summary>
-    private static int _currentGold = 0;
-    private int _targetGold;
+    private static int _currentGlory = 0;
+    private int _targetGlory;
     private Text txt;
 
     private void OnEnable()
     {
         txt = GetComponent<Text>();
-        txt.text = _currentGold.ToString();
+        txt.text = _currentGlory.ToString();
 
-        _targetGold = GameData.GetGameData().CurrentProgress;
+        _targetGlory = GameData.GetGameData().CurrentProgress;
 
-        GameData.OnRaitingChanged += SetGold;
+        GameData.OnRaitingChanged += SetGlory;
     }
 
     private void OnDisable()
     {
-        GameData.OnRaitingChanged -= SetGold;
+        GameData.OnRaitingChanged -= SetGlory;
     }
 
-    private void SetGold(int gold)
+    private void SetGlory(int glory)
     {
-        _targetGold = gold;
+        _targetGlory = glory;
     }
 
     private void FixedUpdate()
     {
-        if (_currentGold != _targetGold)
+        if (_currentGlory != _targetGlory)
         {
-            int diff = _targetGold - _currentGold;
+            int diff = _targetGlory - _currentGlory;
 
             // Moves 2*fixedDeltaTime of the gap per step: with a 0.02 s step and a gap of 500, it
             // adds 20. Once that truncates to 0, it jumps straight to the target.
             int toAdd = (int)(diff * Time.fixedDeltaTime * 2);
             if (toAdd == 0) toAdd = diff;
 
-            _currentGold += toAdd;
+            _currentGlory += toAdd;
 
-            txt.text = _currentGold.ToString();
+            txt.text = _currentGlory.ToString();
         }
     }
 }

@@ -66,11 +66,11 @@ public class CurrentGoldShower : MonoBehaviour
         }
     }
 
-    private void UpdateTextFields(int vol)
+    private void UpdateTextFields(int gold)
     {
         foreach (var amountTextField in _textes)
         {
-            amountTextField.text = vol.ToString();
+            amountTextField.text = gold.ToString();
         }
     }
 }

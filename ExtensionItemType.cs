@@ -4,11 +4,11 @@ public static class ExtensionItemType
     /// Maps engine weapons to an ItemType by weapon type. Anything else, including a weapon of
     /// another type, counts as armor.
     /// </summary>
-    public static ItemType ConvertToItemType(this DZ_RPG_Engine.RPGGameObject convert)
+    public static ItemType ConvertToItemType(this DZ_RPG_Engine.RPGGameObject item)
     {
-        if (convert is DZ_RPG_Engine.Weapon)
+        if (item is DZ_RPG_Engine.Weapon)
         {
-            DZ_RPG_Engine.Weapon weapon = convert as DZ_RPG_Engine.Weapon;
+            DZ_RPG_Engine.Weapon weapon = item as DZ_RPG_Engine.Weapon;
             switch (weapon.Weapon_Type)
             {
                 case DZ_RPG_Engine.WeaponType.OneHanded:

@@ -29,12 +29,12 @@ public class InAppsGoldChecker : MonoBehaviour
     /// <summary>
     /// Эмулятор панели чекера покупки.
     /// </summary>
-    public void SpawnIapWindow(Product p)
+    public void SpawnIapWindow(Product product)
     {
         if (_isOpened == false)
         {
             Instantiate(_prefub);
-            InAppsManager.Instance.OnCompletePurchased(p);
+            InAppsManager.Instance.OnCompletePurchased(product);
         }
     }
 }

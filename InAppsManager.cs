@@ -72,12 +72,12 @@ public class InAppsManager : MonoBehaviour
             GameData.GetGameData().CurrentGold += bonusGold;
             GameData.GetGameData().Save();
 
-            GameObject caller = Instantiate(_purchaseCompletePanelPrefab, GetComponentInParent<Canvas>().transform);
+            GameObject panel = Instantiate(_purchaseCompletePanelPrefab, GetComponentInParent<Canvas>().transform);
 
             if (bonusGold > 0)
-            caller.GetComponent<InAppsCompletePanel>().ShowInAppCard(bonusSprite, bonusGold.ToString(), false);
+            panel.GetComponent<InAppsCompletePanel>().ShowInAppCard(bonusSprite, bonusGold.ToString(), false);
             else
-            caller.GetComponent<InAppsCompletePanel>().ShowInAppCard(bonusSprite, product.metadata.localizedTitle, false);
+            panel.GetComponent<InAppsCompletePanel>().ShowInAppCard(bonusSprite, product.metadata.localizedTitle, false);
 
             if (OnEndPurchase != null)
             {
@@ -88,41 +88,41 @@ public class InAppsManager : MonoBehaviour
 
     public void OnFailPurchase(Product product, PurchaseFailureReason purchaseFailureReason)
     {
-        GameObject caller = Instantiate(_errorPurchasePanelPrefab, GetComponentInParent<Canvas>().transform);
+        GameObject panel = Instantiate(_errorPurchasePanelPrefab, GetComponentInParent<Canvas>().transform);
         // Обработка причин ошибок ->
         switch (purchaseFailureReason)
         {
             case PurchaseFailureReason.PurchasingUnavailable:
-                caller.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
+                panel.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
                 // System purchasing approve is unavailable.
                 break;
 
             case PurchaseFailureReason.ExistingPurchasePending:
-                caller.GetComponent<InAppsErrorPanel>().OnClose();
+                panel.GetComponent<InAppsErrorPanel>().OnClose();
                 break;
 
             case PurchaseFailureReason.ProductUnavailable:
-                caller.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
+                panel.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
                 break;
 
             case PurchaseFailureReason.SignatureInvalid:
-                caller.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
+                panel.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
                 break;
 
             case PurchaseFailureReason.UserCancelled:
-                caller.GetComponent<InAppsErrorPanel>().OnClose();
+                panel.GetComponent<InAppsErrorPanel>().OnClose();
                 break;
 
             case PurchaseFailureReason.PaymentDeclined:
-                caller.GetComponent<InAppsErrorPanel>().SetPanel(_purchaseErrorTitleLocKey, _purchaseErrorDescriptionLocKey, product.definition.id);
+                panel.GetComponent<InAppsErrorPanel>().SetPanel(_purchaseErrorTitleLocKey, _purchaseErrorDescriptionLocKey, product.definition.id);
                 break;
 
             case PurchaseFailureReason.DuplicateTransaction:
-                caller.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
+                panel.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
                 break;
 
             case PurchaseFailureReason.Unknown:
-                caller.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
+                panel.GetComponent<InAppsErrorPanel>().SetPanel(_internetErrorTitleLocKey, _internetErrorDescriptionLocKey);
                 break;
         }
 

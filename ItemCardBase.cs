@@ -97,7 +97,7 @@ public class ItemCardBase : MonoBehaviour
             else
             {
                 _buyButton.gameObject.SetActive(true);
-                _buyButton.onClick.AddListener(EquipedCheck);
+                _buyButton.onClick.AddListener(EquipItem);
                 _buttonText.text = XLocalization.Get("equip");
             }
         }
@@ -171,9 +171,7 @@ public class ItemCardBase : MonoBehaviour
 
     private bool BuyCardCheck()
     {
-        int gameGoldCount = GameData.GetGameData().CurrentGold;
-
-        return gameGoldCount >= _price;
+        return GameData.GetGameData().CurrentGold >= _price;
     }
 
     /// <summary>
@@ -189,19 +187,19 @@ public class ItemCardBase : MonoBehaviour
         MediatorUnityAnalytics.SendEvent("Market_Buy_" + _thisCardItem.ItemName, AnalyticEventOnBtnUp.dictionryForAnalityc);
 
         _buyButton.onClick.RemoveListener(Purchase);
-        _buyButton.onClick.AddListener(EquipedCheck);
+        _buyButton.onClick.AddListener(EquipItem);
         _buyButton.gameObject.SetActive(true);
         _buttonText.text = XLocalization.Get("equip");
         _itemPrice.text = XLocalization.Get("purchased");
 
         ItemCardPanelManager.Instance.ItemsCountCheck();
-        EquipedCheck();
+        EquipItem();
     }
 
     /// <summary>
     /// Надеть конкретный предмет.
     /// </summary>
-    private void EquipedCheck()
+    private void EquipItem()
     {
         StaticCharacterCustomizator.ClothObject(_itemForEquip);
         StaticCharacterCustomizator.Save();
@@ -243,7 +241,7 @@ public class ItemCardBase : MonoBehaviour
                     _damageItem.gameObject.SetActive(true);
                     _damageItem.text = "" + (item.Mass * item.Length);
                     _delayAttackItem.gameObject.SetActive(true);
-                    _delayAttackItem.text = string.Format("{0:0.0} s", System.Math.Sqrt((double)item.Mass) / 2);
+                    _delayAttackItem.text = string.Format("{0:0.0} s", System.Math.Sqrt(item.Mass) / 2);
                     break;
                 }
             case ItemType.twoHand: // Двуручный топор
@@ -258,7 +256,7 @@ public class ItemCardBase : MonoBehaviour
                     _damageItem.gameObject.SetActive(true);
                     _damageItem.text = "" + (item.Mass * item.Length);
                     _delayAttackItem.gameObject.SetActive(true);
-                    _delayAttackItem.text = string.Format("{0:0.00} s", System.Math.Sqrt((double)item.Mass) / 2);
+                    _delayAttackItem.text = string.Format("{0:0.00} s", System.Math.Sqrt(item.Mass) / 2);
                     break;
                 }
             case ItemType.shield: // Щит

@@ -29,7 +29,7 @@ public class ItemCardPanelManager : MonoBehaviour
     /// Index into _itemsList of the shown card. Callers set it one step off and let ChangeCard move
     /// it onto the target.
     /// </summary>
-    private int _listCount;
+    private int _listIndex;
     private ItemCardPanelManagerStates _itemCardPanelManagerState;
     public static ItemCardPanelManager Instance;
     /// <summary>
@@ -53,7 +53,7 @@ public class ItemCardPanelManager : MonoBehaviour
     void Awake()
     {
         _itemsList = new List<ItemManagerAsset.Items>();
-        _listCount = 1;
+        _listIndex = 1;
         Instance = this;
     }
     void OnEnable()
@@ -82,7 +82,7 @@ public class ItemCardPanelManager : MonoBehaviour
             {
                 // Set one below the match because ChangeCard(false) increments before showing. If
                 // no item has this SubType, the index is left unchanged and no card is shown.
-                _listCount = i - 1;
+                _listIndex = i - 1;
                 ChangeCard(false);
                 break;
             }
@@ -95,7 +95,7 @@ public class ItemCardPanelManager : MonoBehaviour
             _armoryManager.GoToRequiredState(armoryState);
         }
         // positionInList 0 gives -1 here, which ChangeCard(false) raises back to 0.
-        _listCount = positionInList - 1;
+        _listIndex = positionInList - 1;
         ChangeCard(false);
     }
 
@@ -103,7 +103,7 @@ public class ItemCardPanelManager : MonoBehaviour
     {
         // Steps back and forward again, so the same index is redrawn against data reloaded after
         // the in-app window closes.
-        _listCount--;
+        _listIndex--;
         ChangeCard(false);
     }
 
@@ -133,7 +133,7 @@ public class ItemCardPanelManager : MonoBehaviour
     public void LoadingCards(ItemType itemType)
     {
         _itemsList.Clear();
-        _listCount = 1;
+        _listIndex = 1;
         StaticCharacterCustomizator.Unload();
         ItemsCountCheck();
         switch (_itemCardPanelManagerState)
@@ -149,12 +149,12 @@ public class ItemCardPanelManager : MonoBehaviour
                 // Items are compared by value, because Items is a struct.
                 for (int i = _itemsList.Count - 1; i >= 0; i--)
                 {
-                    ItemManagerAsset.Items tmp = _itemsList[i];
+                    ItemManagerAsset.Items listedItem = _itemsList[i];
                     foreach (ItemManagerAsset.Items item in buyingItems)
                     {
-                        if (item.Equals(tmp))
+                        if (item.Equals(listedItem))
                         {
-                            _itemsList.Remove(tmp);
+                            _itemsList.Remove(listedItem);
                         }
                     }
                 }
@@ -175,8 +175,8 @@ public class ItemCardPanelManager : MonoBehaviour
     {
         if (previous)
         {
-            _listCount--;
-            if (_listCount == _itemsList.Count - 1 && _armoryManager.ArmoryCurrentState == ArmoryManager.ArmoryState.armors)
+            _listIndex--;
+            if (_listIndex == _itemsList.Count - 1 && _armoryManager.ArmoryCurrentState == ArmoryManager.ArmoryState.armors)
             {
                 _nextButton.SetActive(false);
             }
@@ -184,9 +184,9 @@ public class ItemCardPanelManager : MonoBehaviour
             {
                 _nextButton.SetActive(true);
             }
-            if (_listCount >= 0)
+            if (_listIndex >= 0)
             {
-                if (_listCount == 0)
+                if (_listIndex == 0)
                 {
                     if (_armoryManager.ArmoryCurrentState == ArmoryManager.ArmoryState.oneHandWeapons)
                     {
@@ -209,16 +209,16 @@ public class ItemCardPanelManager : MonoBehaviour
                             // Assumes the category switch has already refilled _itemsList through
                             // LoadingCards, so this index refers to the last item of the new
                             // category.
-                            _listCount = _itemsList.Count - 1;
+                            _listIndex = _itemsList.Count - 1;
                             _previousButton.SetActive(true);
                             break;
                         case ArmoryManager.ArmoryState.shields:
                             _armoryManager.OnTwoHand();
-                            _listCount = _itemsList.Count - 1;
+                            _listIndex = _itemsList.Count - 1;
                             break;
                         case ArmoryManager.ArmoryState.armors:
                             _armoryManager.OnShield();
-                            _listCount = _itemsList.Count - 1;
+                            _listIndex = _itemsList.Count - 1;
                             break;
                     }
                 }
@@ -226,11 +226,11 @@ public class ItemCardPanelManager : MonoBehaviour
         }
         else
         {
-            _listCount++;            
+            _listIndex++;            
             _previousButton.SetActive(true);
-            if (_listCount < _itemsList.Count)
+            if (_listIndex < _itemsList.Count)
             {
-                if (_listCount == _itemsList.Count - 1)
+                if (_listIndex == _itemsList.Count - 1)
                 {
                     if (_armoryManager.ArmoryCurrentState == ArmoryManager.ArmoryState.armors)
                     {
@@ -250,22 +250,22 @@ public class ItemCardPanelManager : MonoBehaviour
                     {
                         case ArmoryManager.ArmoryState.oneHandWeapons:
                             _armoryManager.OnTwoHand();
-                            _listCount = 0;
+                            _listIndex = 0;
                             break;
                         case ArmoryManager.ArmoryState.twoHandWeapons:
                             _armoryManager.OnShield();
-                            _listCount = 0;
+                            _listIndex = 0;
                             break;
                         case ArmoryManager.ArmoryState.shields:
                             _armoryManager.OnArmor();
-                            _listCount = 0;
+                            _listIndex = 0;
                             break;
                     }
                 }
             }
         }
 
-        // An empty category shows a placeholder card. _listCount is not reset here, so the next
+        // An empty category shows a placeholder card. _listIndex is not reset here, so the next
         // step starts from wherever it is.
         if (_itemsList.Count <= 0)
         {
@@ -292,8 +292,8 @@ public class ItemCardPanelManager : MonoBehaviour
         {
             // The index is never wrapped; the buttons are hidden at the first one-hand card and at
             // the last armor card.
-            _cardInfo.CardConfiguration(_itemsList[_listCount]);
-            if (_listCount <= 0)
+            _cardInfo.CardConfiguration(_itemsList[_listIndex]);
+            if (_listIndex <= 0)
             {
                 if (_armoryManager.ArmoryCurrentState == ArmoryManager.ArmoryState.oneHandWeapons)
                 {

@@ -101,10 +101,10 @@ public class ItemManagerAsset : ScriptableObject
         DZ_RPG_Engine.RPGGameObject[] allPurchased = GameData.GetGameData().GetPurchasedItems();
         foreach (var item in allPurchased)
         {
-            var tmp = GetItem(item);
-            if (tmp.ItemInnerType == itemType)
+            var catalogueItem = GetItem(item);
+            if (catalogueItem.ItemInnerType == itemType)
             {
-                items.Add(tmp);
+                items.Add(catalogueItem);
             }
         }
         return items;
