@@ -29,10 +29,10 @@ public class GameData
 
         _mainCharacter.ControlledByPlayer = true;
 
-        RPGGameObject swords = RPGObjectsAsset.Instance.GetWeapon(3, WeaponType.OneHand);
-        AddPurchasedItem(swords);
+        RPGGameObject sword = RPGObjectsAsset.Instance.GetWeapon(3, WeaponType.OneHand);
+        AddPurchasedItem(sword);
 
-        _mainCharacter.ClosedOnHuman.TryCarryObject(CarringType.InLeftHand, swords);
+        _mainCharacter.ClosedOnHuman.TryCarryObject(CarringType.InLeftHand, sword);
     }
 
     public HumanCharacter MainCharacter => _mainCharacter;

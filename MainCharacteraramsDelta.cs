@@ -58,28 +58,28 @@ public class MainCharacteraramsDelta : MonoBehaviour
         
     float GetAttackPower()
     {
-        float maxWeaponMass = 0;
+        float maxWeaponPower = 0;
         foreach (var obj in GameData.GetGameData().MainCharacter.ClosedOnHuman.AllCarringObjects)
         {
             Weapon w = obj.CarredRPGGameObject as Weapon;
             if (w != null)
             {
-                float currentMass = w.Mass * w.Length;
+                float weaponPower = w.Mass * w.Length;
 
-                if (currentMass > maxWeaponMass)
+                if (weaponPower > maxWeaponPower)
                 {
-                    maxWeaponMass = currentMass;
+                    maxWeaponPower = weaponPower;
                 }
             }
         }
 
-        return maxWeaponMass * (GameData.GetGameData().MainCharacter.MaxSterngth / 10);
+        return maxWeaponPower * (GameData.GetGameData().MainCharacter.MaxSterngth / 10);
     }
 
     float GetBlockPower()
     {
-        float w_mass = 0;
-        float a_mass = 0;
+        float weaponMass = 0;
+        float armorPower = 0;
 
         // среди держимых объектов (пока только среди них, но по идее еще среди носимых)
         foreach (var obj in GameData.GetGameData().MainCharacter.ClosedOnHuman.AllCarringObjects)
@@ -89,41 +89,41 @@ public class MainCharacteraramsDelta : MonoBehaviour
             {
                 float currentMass = w.Mass;
 
-                if (currentMass > w_mass)
+                if (currentMass > weaponMass)
                 {
-                    w_mass = currentMass;
+                    weaponMass = currentMass;
                 }
             }
 
             ClothArmor armor = obj.CarredRPGGameObject as ClothArmor;
             if (armor != null)
             {
-                a_mass = armor.ArmorPower;
+                armorPower = armor.ArmorPower;
             }
         } // foreach carring objects
 
         // Масса оружия увеличивает блок
-        return w_mass + a_mass;
+        return weaponMass + armorPower;
     }
 
     float GetSpeed()
     {
-        float maxWeaponMass = 0;
+        float maxMassRoot = 0;
         foreach (var obj in GameData.GetGameData().MainCharacter.ClosedOnHuman.AllCarringObjects)
         {
             Weapon w = obj.CarredRPGGameObject as Weapon;
             if (w != null)
             {
-                float currentMass = Mathf.Sqrt(w.Mass);
+                float massRoot = Mathf.Sqrt(w.Mass);
 
-                if (w.Length > 0f && currentMass > maxWeaponMass)
+                if (w.Length > 0f && massRoot > maxMassRoot)
                 {
-                    maxWeaponMass = currentMass;
+                    maxMassRoot = massRoot;
                 }
             }
         }
         
-        return 1/Mathf.Clamp(maxWeaponMass / (GameData.GetGameData().MainCharacter.MaxSterngth / 10), 1, 3);
+        return 1/Mathf.Clamp(maxMassRoot / (GameData.GetGameData().MainCharacter.MaxSterngth / 10), 1, 3);
     }
 
     // Update is called once per frame

@@ -17,14 +17,14 @@ public class PlayerSpawnPoint : MonoBehaviour
 
         humanData.CurrentHealth = humanData.MaxHealth;
         
-        TPC_Controller.DZInteractiveObject.InteractiveObject gameObject = AdapterRPGtoTPC.SpawnerRPGObjects.Spawn(humanData);
+        TPC_Controller.DZInteractiveObject.InteractiveObject interactiveObject = AdapterRPGtoTPC.SpawnerRPGObjects.Spawn(humanData);
 
-        foreach (var b in gameObject.ObjTransform.parent
+        foreach (var bone in interactiveObject.ObjTransform.parent
             .GetComponentsInChildren<Transform>())
         {
-            if (b.name == "mixamorig:Head" && b.GetComponent<Rigidbody>() != null)
+            if (bone.name == "mixamorig:Head" && bone.GetComponent<Rigidbody>() != null)
             {
-                b.gameObject.tag = "Player";
+                bone.gameObject.tag = "Player";
                 break;
             }
         }
