@@ -31,7 +31,8 @@ public class TSEvade : TutorialStep
         {
             // Takes the last non-player Human and the last player Human found; the step assumes
             // exactly one of each.
-            Human hum = obj as Human; if (hum != null && hum.ObjTransform.GetComponent<HumanAdapter>().HumanRPGObject.ControlledByPlayer == false)
+            Human hum = obj as Human;
+            if (hum != null && hum.ObjTransform.GetComponent<HumanAdapter>().HumanRPGObject.ControlledByPlayer == false)
             {
                 _enemy = hum;
                 _enemyCharacter = hum.ObjTransform.GetComponent<HumanAdapter>().HumanRPGObject;
